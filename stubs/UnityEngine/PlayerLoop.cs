@@ -11,18 +11,14 @@ namespace UnityEngine.PlayerLoop
 {
     public static class Engine
     {
-        /// <summary>
-        /// The live objects, oldest first: the loaded scene's and those kept by DontDestroyOnLoad.
-        /// </summary>
-        public static List<GameObject> objects = new List<GameObject>();
-        internal static HashSet<GameObject> destroyed = new HashSet<GameObject>();
-        static List<(MonoBehaviour owner, IEnumerator routine, int frame)> waiting = new List<(MonoBehaviour, IEnumerator, int)>();
-        static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        // The live objects, oldest first: the loaded scene's and those kept by DontDestroyOnLoad.
+        public static List<GameObject> objects = new();
+        internal static HashSet<GameObject> destroyed = new();
+        static List<(MonoBehaviour owner, IEnumerator routine, int frame)> waiting = new();
+        static HashSet<(Collider2D, Collider2D)> contacts = new();
         static int frame;
 
-        /// <summary>
-        /// Back to a program that has run no frame.
-        /// </summary>
+        // Back to a program that has run no frame.
         public static void Reset()
         {
             objects.Clear();
@@ -75,10 +71,8 @@ namespace UnityEngine.PlayerLoop
             frame++;
         }
 
-        /// <summary>
-        /// One physics step: gravity, drag and velocity move each awake body, then each body's
-        /// behaviours hear of every collider that its own has begun to overlap.
-        /// </summary>
+        // Gravity, drag and velocity move each awake body, then each body's behaviours hear of
+        // every collider that its own has begun to overlap.
         static void Step()
         {
             float dt = Time.fixedDeltaTime;
@@ -119,9 +113,7 @@ namespace UnityEngine.PlayerLoop
             return found?.Invoke(behaviour, args);
         }
 
-        /// <summary>
-        /// Runs a coroutine to its next yield, a WaitForSeconds, and keeps it until that has passed.
-        /// </summary>
+        // Runs a coroutine to its next yield, a WaitForSeconds, and keeps it until that has passed.
         internal static void Continue(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext())

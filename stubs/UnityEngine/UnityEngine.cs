@@ -10,18 +10,14 @@ namespace UnityEngine
 {
     public class Object
     {
-        /// <summary>
-        /// Takes effect at the end of the frame, and ends the object's coroutines.
-        /// </summary>
+        // Takes effect at the end of the frame, and ends the object's coroutines.
         public static void Destroy(GameObject obj)
         {
             Engine.destroyed.Add(obj);
         }
 
-        /// <summary>
-        /// Copies a prefab with its components and their values into the scene. Rotations are kept as
-        /// Euler angles, so identity, the only Quaternion the scripts make, leaves the copy unturned.
-        /// </summary>
+        // Copies a prefab with its components and their values into the scene. Rotations are Euler
+        // angles here, so identity, the only Quaternion the scripts make, leaves the copy unturned.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             GameObject copy = new GameObject(original.name) { tag = original.tag };
@@ -40,15 +36,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// In no scene, and so given no frames, until the host's layout or Instantiate puts it there.
-    /// </summary>
+    // In no scene, and so given no frames, until the host's layout or Instantiate puts it there.
     public class GameObject : Object
     {
         public string name;
         public string tag;
-        public Transform transform = new Transform();
-        internal List<Component> components = new List<Component>();
+        public Transform transform = new();
+        internal List<Component> components = new();
         internal bool keep;
 
         public GameObject(string name)
@@ -99,9 +93,7 @@ namespace UnityEngine
     {
         internal bool started;
 
-        /// <summary>
-        /// Runs the named method to its first yield at once; the frame loop goes on with it.
-        /// </summary>
+        // Runs the named method to its first yield at once; the frame loop goes on with it.
         public void StartCoroutine(string methodName)
         {
             Engine.Continue(this, (System.Collections.IEnumerator)Engine.Send(this, methodName));
@@ -113,9 +105,7 @@ namespace UnityEngine
         public Vector3 position;
         public Vector3 eulerAngles;
 
-        /// <summary>
-        /// Adds the angles in degrees; exact for turns about one axis, which is all the scripts make.
-        /// </summary>
+        // Adds the angles in degrees; exact for turns about one axis, which is all the scripts make.
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             eulerAngles = new Vector3((eulerAngles.x + xAngle) % 360, (eulerAngles.y + yAngle) % 360, (eulerAngles.z + zAngle) % 360);
@@ -124,14 +114,9 @@ namespace UnityEngine
 
     public struct Vector2
     {
-        public float x;
-        public float y;
+        public float x, y;
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
+        public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -142,16 +127,9 @@ namespace UnityEngine
 
     public struct Vector3
     {
-        public float x;
-        public float y;
-        public float z;
+        public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     }
 
     public struct Quaternion
@@ -161,7 +139,7 @@ namespace UnityEngine
 
     public class Animator : Component
     {
-        public Dictionary<string, bool> parameters = new Dictionary<string, bool>();
+        public Dictionary<string, bool> parameters = new();
 
         public void SetBool(string name, bool value)
         {
@@ -169,9 +147,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Keeps its values as key=value lines in a file in the working folder, so they outlive the run.
-    /// </summary>
+    // Keeps its values as key=value lines in a file in the working folder, so they outlive the run.
     public static class PlayerPrefs
     {
         const string file = "PlayerPrefs.txt";
@@ -198,9 +174,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>
-        /// Read by the host, which ends its run.
-        /// </summary>
         public static bool quitRequested;
 
         public static void Quit()
@@ -209,9 +182,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// One mouse button, 0, that the host holds or lets go; down and up last one frame each.
-    /// </summary>
+    // One mouse button, 0, that the host holds or lets go; down and up last one frame each.
     public static class Input
     {
         public static Vector3 mousePosition;
@@ -232,9 +203,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Orthographic, on an 800x600 screen centred on the camera, whose pixels count from the bottom left.
-    /// </summary>
+    // Orthographic, on an 800x600 screen centred on the camera, whose pixels count from the bottom left.
     public class Camera : Component
     {
         const float width = 800;
@@ -261,9 +230,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Lies still until its velocity is first set; then each physics step moves it.
-    /// </summary>
+    // Lies still until its velocity is first set; then each physics step moves it.
     public class Rigidbody2D : Component
     {
         public float gravityScale = 1;
@@ -290,15 +257,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        /// <summary>
-        /// Also the game time of one frame.
-        /// </summary>
         public static float fixedDeltaTime = 0.02f;
     }
 
-    /// <summary>
-    /// A box of the given size centred on its object.
-    /// </summary>
+    // A box of the given size centred on its object.
     public class Collider2D : Component
     {
         public Vector2 size;
@@ -333,16 +295,12 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>
-        /// Set by the host: makes the objects of the named scene.
-        /// </summary>
+        // Set by the host: makes the objects of the named scene.
         public static Func<string, List<GameObject>> layout;
         public static string activeScene;
         internal static string pending;
 
-        /// <summary>
-        /// Takes effect at the start of the next frame.
-        /// </summary>
+        // Takes effect at the start of the next frame.
         public static void LoadScene(string sceneName)
         {
             pending = sceneName;
