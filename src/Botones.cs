@@ -91,22 +91,25 @@ public class Botones : MonoBehaviour
         }
     }
     /// <summary>
-    /// Writes a map's rating to PlayerPrefs only when it beats the best loaded at startup, e.g. 2
-    /// stars over a saved 1.
+    /// Writes a map's rating to PlayerPrefs only when it beats that map's best, e.g. 2 stars over a
+    /// saved 1; the rating saved becomes the best, so a later, worse result is not saved over it.
     /// </summary>
     public void Map()
     {
         if (Datos.Mapa1 > Datos.Mapa1Max)
         {
             PlayerPrefs.SetInt("Mapa1Guardado", Datos.Mapa1);
+            Datos.Mapa1Max = Datos.Mapa1;
         }
         if (Datos.Mapa2 > Datos.Mapa2Max)          
         {
             PlayerPrefs.SetInt("Mapa2Guardado", Datos.Mapa2);
+            Datos.Mapa2Max = Datos.Mapa2;
         }
         if(Datos.Mapa3 > Datos.Mapa3Max)         
         {
             PlayerPrefs.SetInt("Mapa3Guardado", Datos.Mapa3);
+            Datos.Mapa3Max = Datos.Mapa3;
         }
     }
     public void Reiniciar()

@@ -165,12 +165,16 @@ public class Pruebas
     public void LaCalificacionSeGuardaComoLaMejorDeCadaMapa()
     {
         Jugar("click Nivel1");
+        Anotar(0);
+        Jugar("click Reiniciar");
         Anotar(2);
         Jugar("click SiguienteNivel");
         Anotar(1);
         Jugar("click SiguienteNivel");
         Anotar(0);
-        Assert.Equal(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }.Select(mapa => PlayerPrefs.GetInt($"Mapa{mapa}Guardado")));
+        Assert.Equal(new[] { 3, 2, 3 }, new[] { 1, 2, 3 }.Select(mapa => PlayerPrefs.GetInt($"Mapa{mapa}Guardado")));
+        Jugar("click MenuPrincipal", "click Estrellas1");
+        Assert.Equal(3, Encendidos("Estrellas1"));
     }
 
     [Fact]
