@@ -35,6 +35,7 @@ public static class Juego
 
     public static void Iniciar()
     {
+        Engine.Reset();
         SceneManager.layout = Escena;
         SceneManager.LoadScene("Menu Principal");
         Engine.Frame();

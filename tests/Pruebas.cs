@@ -12,7 +12,6 @@ public class Pruebas
 {
     public Pruebas()
     {
-        Engine.Reset();
         File.Delete("PlayerPrefs.txt");
         Datos.Mapa = Datos.Mapa1 = Datos.Mapa2 = Datos.Mapa3 = 0;
         Juego.Iniciar();
@@ -80,7 +79,6 @@ public class Pruebas
     [Fact]
     public void SalirTerminaLaPartida()
     {
-        Engine.Reset();
         StringWriter salida = new StringWriter();
         Console.SetOut(salida);
         Console.SetIn(new StringReader("click Salir\nclick Nivel1\n"));

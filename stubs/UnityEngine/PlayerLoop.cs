@@ -18,7 +18,7 @@ namespace UnityEngine.PlayerLoop
         static HashSet<(Collider2D, Collider2D)> contacts = new();
         static int frame;
 
-        // Back to a program that has run no frame.
+        // Back to a program that has run no frame, as the host starts.
         public static void Reset()
         {
             objects.Clear();
