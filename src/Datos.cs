@@ -29,8 +29,17 @@ public class Datos : MonoBehaviour
         Mapa2Max = PlayerPrefs.GetInt("Mapa2Guardado");
         Mapa3Max = PlayerPrefs.GetInt("Mapa3Guardado");
     }
+    /// <summary>
+    /// The kept instance; each menu load lays out a new one with that menu's stars, which replaces it.
+    /// </summary>
+    static Datos Actual;
     private void Awake()
     {
+        if (Actual != null)
+        {
+            Destroy(Actual.gameObject);
+        }
+        Actual = this;
         DontDestroyOnLoad(gameObject);
     }
 
