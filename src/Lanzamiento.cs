@@ -39,7 +39,7 @@ public class Lanzamiento : MonoBehaviour
             lr.enabled = true;
             // Dragging right by 2 units at power 5 gives a velocity of (10, 0).
             Vector2 postCalculator = ((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - startDragPos) * power;
-            Vector2[] trajectory = Plot(rb, (Vector2)transform.position, postCalculator, 500);
+            Vector2[] trajectory = Plot(rb, transform.position, postCalculator, 500);
             lr.positionCount = trajectory.Length;
             Vector3[] positions = new Vector3[trajectory.Length];
             for (int i = 0; i < trajectory.Length; i++)
