@@ -38,8 +38,8 @@ public class Lanzamiento : MonoBehaviour
         {
             lr.enabled = true;
             // Dragging right by 2 units at power 5 gives a velocity of (10, 0).
-            Vector2 postCalculator = ((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - startDragPos) * power;
-            Vector2[] trajectory = Plot(rb, transform.position, postCalculator, 500);
+            Vector2 launchVelocity = ((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - startDragPos) * power;
+            Vector2[] trajectory = Plot(rb, transform.position, launchVelocity, 500);
             lr.positionCount = trajectory.Length;
             Vector3[] positions = new Vector3[trajectory.Length];
             for (int i = 0; i < trajectory.Length; i++)
