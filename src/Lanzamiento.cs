@@ -55,8 +55,7 @@ public class Lanzamiento : MonoBehaviour
         if (Input.GetMouseButtonUp(0)&& Lanzar == true)
         {
             
-            Vector2 moveForce = ((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - startDragPos) * power;
-            rb.velocity = moveForce;
+            rb.velocity = ((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - startDragPos) * power;
             // Blocks further input until Inicio spawns the next ball.
             Lanzar = false;
             ContadorLanzamientos++;
